@@ -51,11 +51,13 @@ namespace Torlevel.GraphLib.Example
 					Console.WriteLine("{0} {1}: {2}", node.Text, c.Name, node.ConnectionPoint(c));
 
 			BinaryFormatter formatter = new BinaryFormatter();
-			MemoryStream stream = new MemoryStream();
-			formatter.Serialize(stream, new Shape[] { top, mid });
-			stream.Position = 0;
-			foreach (Shape node in (Shape[]) formatter.Deserialize(stream))
-				Console.WriteLine("restored {0}: {1}, {2} connectors", node.Text, node.Rectangle, node.Connectors.Count);
+			using (MemoryStream stream = new MemoryStream())
+			{
+				formatter.Serialize(stream, new Shape[] { top, mid });
+				stream.Position = 0;
+				foreach (Shape node in (Shape[]) formatter.Deserialize(stream))
+					Console.WriteLine("restored {0}: {1}, {2} connectors", node.Text, node.Rectangle, node.Connectors.Count);
+			}
 			return 0;
 		}
 	}
