@@ -100,7 +100,8 @@ namespace Torlevel.GraphLib.BasicShapes
 				System.IO.Stream stream=
 					Assembly.GetExecutingAssembly().GetManifestResourceStream(
 					"Torlevel.GraphLib.BasicShapes.Resources.BasicNode.gif");								
-				bmp=Image.FromStream(stream) as Bitmap;
+				using(Image image=Image.FromStream(stream))
+					bmp=new Bitmap(image);
 				stream.Close();
 				stream=null;
 			}
@@ -147,12 +148,16 @@ namespace Torlevel.GraphLib.BasicShapes
 				{
 					Region r = new Region(path);
 					r.Translate(5,5);
-					g.FillRegion(new SolidBrush(Color.FromArgb(30,Color.Black)),r);
+					using(SolidBrush shadowBrush=new SolidBrush(Color.FromArgb(30,Color.Black)))
+						g.FillRegion(shadowBrush,r);
+					r.Dispose();
 				}
 
 				// The gradient runs from white at the top left to ShapeColor at the bottom right.
 				lgb=new LinearGradientBrush(this.Rectangle,Color.White,this.ShapeColor,LinearGradientMode.ForwardDiagonal);
 				g.FillPath(lgb,path);
+				lgb.Dispose();
+				path.Dispose();
 			}
 			if (IsShowWeight)
 			{
@@ -169,7 +174,10 @@ namespace Torlevel.GraphLib.BasicShapes
 				rpath.AddLine(rect.X, rect.Y + rect.Height, rect.X, rect.Y); 
 				Region rr = new Region(rpath);
 				rr.Translate(0,0);
-				g.FillRegion(new SolidBrush(Color.FromArgb(0,Color.Black)),rr);
+				using(SolidBrush labelBrush=new SolidBrush(Color.FromArgb(0,Color.Black)))
+					g.FillRegion(labelBrush,rr);
+				rr.Dispose();
+				rpath.Dispose();
 				StringFormat sfm = new StringFormat();
 				RectangleF rt=rect;
 				rt.Inflate(2f,2f);
@@ -193,6 +201,8 @@ namespace Torlevel.GraphLib.BasicShapes
 						g.DrawString(WeightText,Font,sb,rt,sfm);
 						break;
 				}
+				sb.Dispose();
+				sfm.Dispose();
 			}
 			if (ShowLabel)
 			{
@@ -215,6 +225,7 @@ namespace Torlevel.GraphLib.BasicShapes
 						g.DrawString(this.Text, this.Font, this.TextBrush, this.textRectangle, sf);
 						break;
 				}
+				sf.Dispose();
 			}
 
 			// The hover border wins over the selection border when both apply.
@@ -330,7 +341,8 @@ namespace Torlevel.GraphLib.BasicShapes
 				System.IO.Stream stream=
 					Assembly.GetExecutingAssembly().GetManifestResourceStream(
 					"Torlevel.GraphLib.BasicShapes.Resources.BasicNode.gif");								
-				bmp=Image.FromStream(stream) as Bitmap;
+				using(Image image=Image.FromStream(stream))
+					bmp=new Bitmap(image);
 				stream.Close();
 				stream=null;
 			}
@@ -371,11 +383,15 @@ namespace Torlevel.GraphLib.BasicShapes
 				{
 					Region r = new Region(path);
 					r.Translate(5,5);
-					g.FillRegion(new SolidBrush(Color.FromArgb(30,Color.Black)),r);
+					using(SolidBrush shadowBrush=new SolidBrush(Color.FromArgb(30,Color.Black)))
+						g.FillRegion(shadowBrush,r);
+					r.Dispose();
 				}
 
 				lgb=new LinearGradientBrush(this.Rectangle,Color.White,this.ShapeColor,LinearGradientMode.ForwardDiagonal);
 				g.FillPath(lgb,path);
+				lgb.Dispose();
+				path.Dispose();
 			}
 			if (IsShowWeight)
 			{
@@ -390,7 +406,10 @@ namespace Torlevel.GraphLib.BasicShapes
 				rpath.AddLine(rect.X, rect.Y + rect.Height, rect.X, rect.Y); 
 				Region rr = new Region(rpath);
 				rr.Translate(0,0);
-				g.FillRegion(new SolidBrush(Color.FromArgb(0,Color.Black)),rr);
+				using(SolidBrush labelBrush=new SolidBrush(Color.FromArgb(0,Color.Black)))
+					g.FillRegion(labelBrush,rr);
+				rr.Dispose();
+				rpath.Dispose();
 				StringFormat sfm = new StringFormat();
 				RectangleF rt=rect;
 				rt.Inflate(2f,2f);
@@ -414,6 +433,8 @@ namespace Torlevel.GraphLib.BasicShapes
 						g.DrawString(WeightText,Font,sb,rt,sfm);
 						break;
 				}
+				sb.Dispose();
+				sfm.Dispose();
 			}
 			if (ShowLabel)
 			{
@@ -435,6 +456,7 @@ namespace Torlevel.GraphLib.BasicShapes
 						g.DrawString(this.Text, this.Font, this.TextBrush, this.textRectangle, sf);
 						break;
 				}
+				sf.Dispose();
 			}
 
 			// The hover border takes precedence over the selection border.
