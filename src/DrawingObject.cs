@@ -13,12 +13,12 @@ namespace Torlevel.GraphLib
 		/// <summary>
 		/// The border of an object under the mouse
 		/// </summary>
-		public static Pen HovenedPen = new Pen(Color.Orange, 2f);
+		public static Pen HoveredPen = new Pen(Color.Orange, 2f);
 
 		/// <summary>
 		/// The border of a selected object
 		/// </summary>
-		public static Pen SelectededPen = new Pen(Color.Blue, 2f);
+		public static Pen SelectedPen = new Pen(Color.Blue, 2f);
 
 		/// <summary>
 		/// The border of an object that is neither hovered nor selected

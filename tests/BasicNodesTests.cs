@@ -101,9 +101,9 @@ namespace Torlevel.GraphLib.Tests
 			Shape node = NewNode(type);
 			Assert.Equal(DrawingObject.NormalPen.Color.ToArgb(), PaintOnWhite(node).GetPixel(20, 60).ToArgb());
 			node.IsSelected = true;
-			Assert.Equal(DrawingObject.SelectededPen.Color.ToArgb(), PaintOnWhite(node).GetPixel(20, 60).ToArgb());
+			Assert.Equal(DrawingObject.SelectedPen.Color.ToArgb(), PaintOnWhite(node).GetPixel(20, 60).ToArgb());
 			node.IsHovered = true;
-			Assert.Equal(DrawingObject.HovenedPen.Color.ToArgb(), PaintOnWhite(node).GetPixel(20, 60).ToArgb());
+			Assert.Equal(DrawingObject.HoveredPen.Color.ToArgb(), PaintOnWhite(node).GetPixel(20, 60).ToArgb());
 		}
 
 		[Theory]

@@ -231,12 +231,12 @@ namespace Torlevel.GraphLib.BasicShapes
 			// The hover border wins over the selection border when both apply.
 			if(this.IsHovered)
 			{
-				g.DrawRectangle(DrawingObject.HovenedPen, this.Rectangle.X, this.Rectangle.Y, this.Rectangle.Width, Rectangle.Height);
+				g.DrawRectangle(DrawingObject.HoveredPen, this.Rectangle.X, this.Rectangle.Y, this.Rectangle.Width, Rectangle.Height);
 			}
 			else
 			{
 				if(this.IsSelected)
-					g.DrawRectangle(DrawingObject.SelectededPen, this.Rectangle.X, this.Rectangle.Y, this.Rectangle.Width, this.Rectangle.Height);
+					g.DrawRectangle(DrawingObject.SelectedPen, this.Rectangle.X, this.Rectangle.Y, this.Rectangle.Width, this.Rectangle.Height);
 				else
 					g.DrawRectangle(DrawingObject.NormalPen, this.Rectangle.X, this.Rectangle.Y, this.Rectangle.Width, Rectangle.Height);
 			}			
@@ -462,12 +462,12 @@ namespace Torlevel.GraphLib.BasicShapes
 			// The hover border takes precedence over the selection border.
 			if(this.IsHovered)
 			{
-				g.DrawRectangle(DrawingObject.HovenedPen, this.Rectangle.X, this.Rectangle.Y, this.Rectangle.Width, Rectangle.Height);
+				g.DrawRectangle(DrawingObject.HoveredPen, this.Rectangle.X, this.Rectangle.Y, this.Rectangle.Width, Rectangle.Height);
 			}
 			else
 			{
 				if(this.IsSelected)
-					g.DrawRectangle(DrawingObject.SelectededPen, this.Rectangle.X, this.Rectangle.Y, this.Rectangle.Width, this.Rectangle.Height);
+					g.DrawRectangle(DrawingObject.SelectedPen, this.Rectangle.X, this.Rectangle.Y, this.Rectangle.Width, this.Rectangle.Height);
 				else
 					g.DrawRectangle(DrawingObject.NormalPen, this.Rectangle.X, this.Rectangle.Y, this.Rectangle.Width, Rectangle.Height);
 			}			
