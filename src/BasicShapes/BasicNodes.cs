@@ -249,9 +249,9 @@ namespace Torlevel.GraphLib.BasicShapes
 		public override PointF ConnectionPoint(Connector c)
 		{
             if (c == topNode)
-                return new PointF(Rectangle.Left + Rectangle.Width * ((float)1) / 2, Rectangle.Top);
+                return new PointF(Rectangle.Left + Rectangle.Width / 2, Rectangle.Top);
             else  if (c == bottomNode)
-                return new PointF(Rectangle.Left + Rectangle.Width * ((float)1) / 2, Rectangle.Bottom);
+                return new PointF(Rectangle.Left + Rectangle.Width / 2, Rectangle.Bottom);
             else
                 return new PointF(0, 0);
 		}
@@ -479,7 +479,7 @@ namespace Torlevel.GraphLib.BasicShapes
 		public override PointF ConnectionPoint(Connector c)
 		{
            if (c == bottomNode)
-                return new PointF(Rectangle.Left + Rectangle.Width * ((float)1) / 2, Rectangle.Bottom);
+                return new PointF(Rectangle.Left + Rectangle.Width / 2, Rectangle.Bottom);
             else
                 return new PointF(0, 0);
 		}
